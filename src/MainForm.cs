@@ -188,7 +188,8 @@ namespace JXAutoUpdate
             Application.EnableVisualStyles();
             InitializeComponent();
             HOST_MAIN_SERVER = (Settings.Default.HOST_MAIN_SERVER?.Trim() ?? string.Empty).TrimEnd('/');
-            comboBox1.TextChanged += comboBox1_TextChanged;
+            if (HOST_MAIN_SERVER.Length == 0) HOST_MAIN_SERVER = DEFAULT_HOST_MAIN_SERVER;
+            comboBox1.SelectedIndexChanged += comboBox1_TextChanged;
             picButtonExit.pic.Click += (s, e) => Application.Exit();
             picButtonMini.pic.Click += (s, e) => WindowState = FormWindowState.Minimized;
             RegisterDragDrop();

@@ -9,6 +9,16 @@ using System.Windows.Forms;
 
 namespace JXAutoUpdate
 {
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            DesktopShortcut.EnsureCreated();
+            Application.Run(new MainForm());
+        }
+    }
+
     internal class AccountDataGridView : DataGridView
     {
         private int wheelRemainder;
