@@ -47,10 +47,14 @@ namespace JXAutoUpdate.Tests
         }
 
         /// <summary>
-        /// Pumps the form's messages until the task ends, so that the launcher's Invoke calls are served.
+        /// Starts a launcher task with no synchronization context, because Mono's WinForms context posts to the
+        /// first thread that made a control, and pumps this thread's messages until the task ends, so that the
+        /// launcher's Invoke calls are served.
         /// </summary>
-        public static void Pump(Task task)
+        public static void Pump(Func<Task> start)
         {
+            SynchronizationContext.SetSynchronizationContext(null);
+            var task = start();
             while (!task.IsCompleted) Application.DoEvents();
             task.GetAwaiter().GetResult();
         }
