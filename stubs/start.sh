@@ -8,7 +8,7 @@ port=${PORT:-8765}
 dotnet build "$top/src/JXAutoUpdate.csproj" -c Release -v q -nologo -clp:ErrorsOnly
 out="$top/src/bin/Release/net48"
 mkdir -p "$top/game"
-cc -o "$top/game/Game.exe" "$top/stubs/game/game.c"
+[ "$top/game/Game.exe" -nt "$top/stubs/game/game.c" ] || cc -o "$top/game/Game.exe" "$top/stubs/game/game.c"
 python3 - "$out/GaldeLix.exe.config" "$top/game" "http://127.0.0.1:$port" <<'PY'
 import re, sys
 path, game, host = sys.argv[1:]
