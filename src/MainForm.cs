@@ -315,13 +315,14 @@ namespace JXAutoUpdate
                 }
                 WriteClientData(csvFile, ListuClientObject);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 try
                 {
                     if (File.Exists(csvFileBack)) File.Copy(csvFileBack, csvFile, true);
                 }
                 catch (Exception) { }
+                MessageBox.Show("Không lưu được danh sách tài khoản\nException Message:\n" + ex.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         private void Rd3D_CheckedChanged(object? sender, EventArgs e)
