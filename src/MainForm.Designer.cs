@@ -267,7 +267,7 @@ namespace JXAutoUpdate
             dataGridView1.Size = new System.Drawing.Size(393, 370);
             dataGridView1.TabIndex = 0;
             dataGridView1.CellContentClick += dataGridView1_CellContentClick;
-            dataGridView1.CellDoubleClick += DataGridView1_CellContentDoubleClick;
+            dataGridView1.CellDoubleClick += DataGridView1_CellDoubleClick;
             // 
             // panelBackground
             // 
@@ -307,7 +307,7 @@ namespace JXAutoUpdate
             txtCustomWindowsSize.Name = "txtCustomWindowsSize";
             txtCustomWindowsSize.Size = new System.Drawing.Size(110, 23);
             txtCustomWindowsSize.TabIndex = 0;
-            txtCustomWindowsSize.TextChanged += txtResize_TextChanged;
+            txtCustomWindowsSize.TextChanged += txtCustomWindowsSize_TextChanged;
             // 
             // grGraphic
             // 

@@ -189,7 +189,7 @@ namespace JXAutoUpdate
             InitializeComponent();
             HOST_MAIN_SERVER = (Settings.Default.HOST_MAIN_SERVER?.Trim() ?? string.Empty).TrimEnd('/');
             if (HOST_MAIN_SERVER.Length == 0) HOST_MAIN_SERVER = DEFAULT_HOST_MAIN_SERVER;
-            comboBox1.SelectedIndexChanged += comboBox1_TextChanged;
+            comboBox1.SelectedIndexChanged += comboBox1_SelectedIndexChanged;
             picButtonExit.pic.Click += (s, e) => Application.Exit();
             picButtonMini.pic.Click += (s, e) => WindowState = FormWindowState.Minimized;
             RegisterDragDrop();
@@ -801,7 +801,7 @@ namespace JXAutoUpdate
             notifyIcon1.Visible = false;
             TopMost = false; // Tắt chế độ nổi lên trên tất cả các cửa sổ, để bị các cửa sổ khác đè
         }
-        private void comboBox1_TextChanged(object? sender, EventArgs e)
+        private void comboBox1_SelectedIndexChanged(object? sender, EventArgs e)
         {
             Settings.Default.WindowsSize = comboBox1.Text;
             Settings.Default.Save();
@@ -957,7 +957,7 @@ namespace JXAutoUpdate
             }
             base.WndProc(ref m);
         }
-        private void DataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        private void DataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             var uClientObject = dataGridView1.Rows[e.RowIndex].DataBoundItem as uClientObject;
@@ -1136,7 +1136,7 @@ namespace JXAutoUpdate
                 Win32.PostMessage(hWnd, 1027u, IntPtr.Zero, IntPtr.Zero);
             }
         }
-        private void txtResize_TextChanged(object sender, EventArgs e)
+        private void txtCustomWindowsSize_TextChanged(object sender, EventArgs e)
         {
             Settings.Default.CustomWindowsSize = txtCustomWindowsSize.Text;
             Settings.Default.Save();

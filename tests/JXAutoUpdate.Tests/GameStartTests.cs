@@ -32,7 +32,7 @@ namespace JXAutoUpdate.Tests
             launcher.ClientObjectCallBack(new uClientObject { AccountName = "hero", Password = "pw", Status = eClientObject.Add });
             launcher.Show();
 
-            Call(launcher, "DataGridView1_CellContentDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
+            Call(launcher, "DataGridView1_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
 
             Assert.Equal("hero pw EMPTY 0 800 600", ReadGameLog(gamePath));
             Assert.Equal("Bắt đầu vào game", Field<List<uClientObject>>(launcher, "ListuClientObject")[0].Info);
