@@ -32,7 +32,7 @@ namespace JXAutoUpdate
             btSideBySide = new Button();
             lblGuide = new Label();
             pictureBox1 = new PictureBox();
-            txtSeachAccount = new TextBox();
+            txtSearchAccount = new TextBox();
             btAddClient = new Button();
             panelBackground = new Panel();
             groupBox1 = new GroupBox();
@@ -44,11 +44,11 @@ namespace JXAutoUpdate
             comboBox1 = new ComboBox();
             picButtonExit = new PictureButton();
             picButtonMini = new PictureButton();
-            pnProgess = new Panel();
+            pnProgress = new Panel();
             pgFile = new ProgressBar();
             btnStartGame = new PictureButton();
             lbVersion = new Label();
-            lbProges = new Label();
+            lbProgress = new Label();
             pgTong = new ProgressBar();
             picLeft = new PictureBox();
             timer1 = new System.Windows.Forms.Timer(components);
@@ -67,7 +67,7 @@ namespace JXAutoUpdate
             groupBox1.SuspendLayout();
             grGraphic.SuspendLayout();
             grWindowsMode.SuspendLayout();
-            pnProgess.SuspendLayout();
+            pnProgress.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)picLeft).BeginInit();
             contextMenuStrip1.SuspendLayout();
             contextMenuStrip2.SuspendLayout();
@@ -130,7 +130,7 @@ namespace JXAutoUpdate
             pnMain.Controls.Add(panel1);
             pnMain.Controls.Add(lblGuide);
             pnMain.Controls.Add(pictureBox1);
-            pnMain.Controls.Add(txtSeachAccount);
+            pnMain.Controls.Add(txtSearchAccount);
             pnMain.Controls.Add(btAddClient);
             pnMain.Controls.Add(dataGridView1);
             pnMain.Controls.Add(panelBackground);
@@ -227,14 +227,14 @@ namespace JXAutoUpdate
             pictureBox1.TabIndex = 11;
             pictureBox1.TabStop = false;
             // 
-            // txtSeachAccount
+            // txtSearchAccount
             // 
-            txtSeachAccount.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            txtSeachAccount.Location = new System.Drawing.Point(827, 128);
-            txtSeachAccount.Name = "txtSeachAccount";
-            txtSeachAccount.Size = new System.Drawing.Size(152, 23);
-            txtSeachAccount.TabIndex = 10;
-            txtSeachAccount.TextChanged += txtSeachAccount_TextChanged;
+            txtSearchAccount.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            txtSearchAccount.Location = new System.Drawing.Point(827, 128);
+            txtSearchAccount.Name = "txtSearchAccount";
+            txtSearchAccount.Size = new System.Drawing.Size(152, 23);
+            txtSearchAccount.TabIndex = 10;
+            txtSearchAccount.TextChanged += txtSearchAccount_TextChanged;
             // 
             // btAddClient
             // 
@@ -278,7 +278,7 @@ namespace JXAutoUpdate
             panelBackground.Controls.Add(grWindowsMode);
             panelBackground.Controls.Add(picButtonExit);
             panelBackground.Controls.Add(picButtonMini);
-            panelBackground.Controls.Add(pnProgess);
+            panelBackground.Controls.Add(pnProgress);
             panelBackground.Controls.Add(picLeft);
             panelBackground.Location = new System.Drawing.Point(0, 0);
             panelBackground.Margin = new Padding(4, 3, 4, 3);
@@ -404,19 +404,19 @@ namespace JXAutoUpdate
             picButtonMini.Size = new System.Drawing.Size(24, 24);
             picButtonMini.TabIndex = 6;
             // 
-            // pnProgess
+            // pnProgress
             // 
-            pnProgess.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            pnProgess.Controls.Add(pgFile);
-            pnProgess.Controls.Add(btnStartGame);
-            pnProgess.Controls.Add(lbVersion);
-            pnProgess.Controls.Add(lbProges);
-            pnProgess.Controls.Add(pgTong);
-            pnProgess.Location = new System.Drawing.Point(100, 430);
-            pnProgess.Margin = new Padding(0);
-            pnProgess.Name = "pnProgess";
-            pnProgess.Size = new System.Drawing.Size(502, 70);
-            pnProgess.TabIndex = 2;
+            pnProgress.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            pnProgress.Controls.Add(pgFile);
+            pnProgress.Controls.Add(btnStartGame);
+            pnProgress.Controls.Add(lbVersion);
+            pnProgress.Controls.Add(lbProgress);
+            pnProgress.Controls.Add(pgTong);
+            pnProgress.Location = new System.Drawing.Point(100, 430);
+            pnProgress.Margin = new Padding(0);
+            pnProgress.Name = "pnProgress";
+            pnProgress.Size = new System.Drawing.Size(502, 70);
+            pnProgress.TabIndex = 2;
             // 
             // pgFile
             // 
@@ -453,18 +453,18 @@ namespace JXAutoUpdate
             lbVersion.Text = "6.2.20";
             lbVersion.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
-            // lbProges
+            // lbProgress
             // 
-            lbProges.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            lbProges.BackColor = System.Drawing.Color.Transparent;
-            lbProges.ForeColor = System.Drawing.Color.SaddleBrown;
-            lbProges.Location = new System.Drawing.Point(14, 26);
-            lbProges.Margin = new Padding(4, 0, 4, 0);
-            lbProges.Name = "lbProges";
-            lbProges.Size = new System.Drawing.Size(323, 15);
-            lbProges.TabIndex = 3;
-            lbProges.Text = "https://abc.example";
-            lbProges.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            lbProgress.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            lbProgress.BackColor = System.Drawing.Color.Transparent;
+            lbProgress.ForeColor = System.Drawing.Color.SaddleBrown;
+            lbProgress.Location = new System.Drawing.Point(14, 26);
+            lbProgress.Margin = new Padding(4, 0, 4, 0);
+            lbProgress.Name = "lbProgress";
+            lbProgress.Size = new System.Drawing.Size(323, 15);
+            lbProgress.TabIndex = 3;
+            lbProgress.Text = "https://abc.example";
+            lbProgress.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // pgTong
             // 
@@ -563,7 +563,7 @@ namespace JXAutoUpdate
             grGraphic.ResumeLayout(false);
             grGraphic.PerformLayout();
             grWindowsMode.ResumeLayout(false);
-            pnProgess.ResumeLayout(false);
+            pnProgress.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)picLeft).EndInit();
             contextMenuStrip1.ResumeLayout(false);
             contextMenuStrip2.ResumeLayout(false);
@@ -572,9 +572,9 @@ namespace JXAutoUpdate
         private PictureButton picButtonExit;
         private PictureButton picButtonMini;
         private Panel pnMain;
-        private Panel pnProgess;
+        private Panel pnProgress;
         private ProgressBar pgTong;
-        private Label lbProges;
+        private Label lbProgress;
         private PictureButton btnStartGame;
         private Panel panelBackground;
         private PictureBox picLeft;
@@ -595,7 +595,7 @@ namespace JXAutoUpdate
         private DataGridViewCheckBoxColumn colAutoLogin;
         private DataGridViewTextBoxColumn colMapName;
         private DataGridViewButtonColumn colSetting;
-        private TextBox txtSeachAccount;
+        private TextBox txtSearchAccount;
         private ProgressBar pgFile;
         private PictureBox pictureBox1;
         private Label lblGuide;

@@ -78,19 +78,19 @@ namespace JXAutoUpdate
             grGraphic.Text = "Đồ họa"; txtCustomWindowsSize.SetBounds(10, 22, 164, 23); comboBox1.SetBounds(10, 22, 186, 23);
             rd2D.ForeColor = Ivory; rd3D.ForeColor = Ivory;
             rd2D.Location = new Point(14, 24); rd3D.Location = new Point(83, 24);
-            pnProgess.BackgroundImage = null; pnProgess.BackColor = Ink; pnProgess.Bounds = new Rectangle(24, 444, 812, 106);
-            lbProges.AutoSize = false; lbProges.SetBounds(14, 12, 550, 34); lbProges.ForeColor = Ivory; lbProges.Text = "Đang kiểm tra bản cập nhật…";
-            lbVersion.Font = new Font("Segoe UI", 9F); lbProges.Font = new Font("Segoe UI", 9F);
+            pnProgress.BackgroundImage = null; pnProgress.BackColor = Ink; pnProgress.Bounds = new Rectangle(24, 444, 812, 106);
+            lbProgress.AutoSize = false; lbProgress.SetBounds(14, 12, 550, 34); lbProgress.ForeColor = Ivory; lbProgress.Text = "Đang kiểm tra bản cập nhật…";
+            lbVersion.Font = new Font("Segoe UI", 9F); lbProgress.Font = new Font("Segoe UI", 9F);
             lbVersion.Text = ""; lbVersion.AutoSize = false; lbVersion.SetBounds(14, 81, 560, 23); lbVersion.ForeColor = Gold;
             pgTong.SetBounds(14, 50, 580, 6); pgFile.SetBounds(14, 66, 580, 4);
             btnStartGame.Visible = false;
             brandStart = new Button { Text = "ĐANG KIỂM TRA", Bounds = new Rectangle(618, 17, 180, 58), Enabled = false }; StyleBrandButton(brandStart); brandStart.BackColor = Gold; brandStart.ForeColor = Ink; brandStart.Font = new Font("Segoe UI", 11, FontStyle.Bold);
             brandStart.Click += Pic_Click;
             btnStartGame.EnabledChanged += (_, _) => brandStart.Enabled = btnStartGame.Enabled;
-            pnProgess.Controls.Add(brandStart);
+            pnProgress.Controls.Add(brandStart);
             BrandLabel(pnMain, "Tài khoản", new Rectangle(24, 103, 180, 32), 13, Ivory);
             btAddClient.Image = null; btAddClient.Text = "Auto Login"; btAddClient.Bounds = new Rectangle(698, 98, 138, 34); StyleBrandButton(btAddClient);
-            txtSeachAccount.Bounds = new Rectangle(424, 103, 260, 28); txtSeachAccount.BackColor = Surface; txtSeachAccount.ForeColor = Ivory; txtSeachAccount.BorderStyle = BorderStyle.FixedSingle; txtSeachAccount.PlaceholderText = "Tìm tài khoản…";
+            txtSearchAccount.Bounds = new Rectangle(424, 103, 260, 28); txtSearchAccount.BackColor = Surface; txtSearchAccount.ForeColor = Ivory; txtSearchAccount.BorderStyle = BorderStyle.FixedSingle; txtSearchAccount.PlaceholderText = "Tìm tài khoản…";
             dataGridView1.Anchor = AnchorStyles.Top | AnchorStyles.Left; dataGridView1.Bounds = new Rectangle(24, 148, 812, 228);
             dataGridView1.BackgroundColor = Surface; dataGridView1.GridColor = Color.FromArgb(65, 53, 39); dataGridView1.EnableHeadersVisualStyles = false;
             dataGridView1.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(57, 44, 30); dataGridView1.ColumnHeadersDefaultCellStyle.ForeColor = Gold;
@@ -103,8 +103,8 @@ namespace JXAutoUpdate
             panel1.Bounds = new Rectangle(24, 410, 812, 36); panel1.BackColor = Ink;
             txtSideBySide.SetBounds(0, 7, 82, 26); btSideBySide.SetBounds(91, 3, 105, 34); btSideBySide.Text = "Xếp cửa sổ"; btHideAll.SetBounds(205, 3, 93, 34); btHideAll.Text = "Thu nhỏ"; btExitAll.SetBounds(307, 3, 95, 34); btExitAll.Text = "Thoát hết";
             foreach (var b in new[] { btSideBySide, btHideAll, btExitAll }) StyleBrandButton(b);
-            foreach (var c in new Control[] { dataGridView1, btAddClient, txtSeachAccount, lblGuide, panel1 }) c.BringToFront();
-            pnMain.Controls.Add(settings); settings.Location = new Point(24, 450); pnMain.Controls.Add(pnProgess); pnProgess.Location = new Point(24, 526);
+            foreach (var c in new Control[] { dataGridView1, btAddClient, txtSearchAccount, lblGuide, panel1 }) c.BringToFront();
+            pnMain.Controls.Add(settings); settings.Location = new Point(24, 450); pnMain.Controls.Add(pnProgress); pnProgress.Location = new Point(24, 526);
             panelBackground.Visible = false;
             header.BringToFront();
             ApplyCompactLayout(header, settings);
@@ -121,7 +121,7 @@ namespace JXAutoUpdate
             for (int i = 0; i < 3; i++) iconButtons[i].SetBounds(16 + i * 108, 56, 102, 26);
             iconButtons[3].SetBounds(286, 13, 26, 24); iconButtons[4].SetBounds(316, 13, 26, 24);
             foreach (var label in pnMain.Controls.OfType<Label>()) if (label != lblGuide) label.Visible = false;
-            txtSeachAccount.SetBounds(16, 92, 218, 24);
+            txtSearchAccount.SetBounds(16, 92, 218, 24);
             btAddClient.SetBounds(244, 90, 90, 28); btAddClient.Text = "+ Thêm";
             dataGridView1.SetBounds(16, 124, 318, 294);
             colAccountName.Width = 92; colAutoLogin.Width = 52; colAutoLogin.HeaderText = "Tự vào"; colSetting.Width = 32;
@@ -133,7 +133,7 @@ namespace JXAutoUpdate
             groupBox1.SetBounds(8, 62, 302, 54); txtCustomWindowsSize.SetBounds(8, 22, 282, 24);
             panel1.SetBounds(16, 588, 318, 76); txtSideBySide.SetBounds(0, 4, 78, 24); btSideBySide.SetBounds(84, 0, 112, 30); btHideAll.SetBounds(202, 0, 116, 30); btExitAll.SetBounds(202, 38, 116, 30);
             settings.Visible = panel1.Visible = false;
-            pnProgess.SetBounds(16, 464, 318, 100); lbProges.SetBounds(0, 0, 318, 24); lbProges.Font = new Font("Segoe UI", 8F); pgTong.SetBounds(0, 28, 318, 5); pgFile.SetBounds(0, 36, 318, 3);
+            pnProgress.SetBounds(16, 464, 318, 100); lbProgress.SetBounds(0, 0, 318, 24); lbProgress.Font = new Font("Segoe UI", 8F); pgTong.SetBounds(0, 28, 318, 5); pgFile.SetBounds(0, 36, 318, 3);
             brandStart.SetBounds(0, 45, 318, 36); brandStart.Font = new Font("Segoe UI", 10, FontStyle.Bold); lbVersion.SetBounds(0, 83, 318, 17); lbVersion.Font = new Font("Segoe UI", 8F);
             // Collapsible settings section, hidden by default; one tap to open.
             var toggle = new Button { Text = "Thiết lập ▾", Bounds = new Rectangle(16, 430, 318, 26) };
@@ -144,7 +144,7 @@ namespace JXAutoUpdate
                 bool open = !settings.Visible;
                 settings.Visible = panel1.Visible = open;
                 toggle.Text = open ? "Thu gọn thiết lập ▴" : "Thiết lập ▾";
-                pnProgess.Top = open ? 670 : 464;
+                pnProgress.Top = open ? 670 : 464;
                 ClientSize = new Size(350, open ? 776 : 570);
             };
         }
@@ -205,7 +205,7 @@ namespace JXAutoUpdate
             this.Text = "GaldeLix";
             timer1.Enabled = true;
             timer1.Interval = 10000;
-            timer1.Tick += timer_uCllient_Tick;
+            timer1.Tick += timer_uClient_Tick;
             dataGridView1.AutoGenerateColumns = false;
             LoaduClient();
             FirstLoad = true;
@@ -391,10 +391,10 @@ namespace JXAutoUpdate
         }
         private async Task MainForm_Shown_CheckNewUpdate()
         {
-            CompleteProgessbar();
+            CompleteProgressbar();
             await CheckNewUpdate();
         }
-        private void UpdateNextProgess(ProgressBar pg, int val = -1)
+        private void UpdateNextProgress(ProgressBar pg, int val = -1)
         {
             this.Invoke(new MethodInvoker(delegate
             {
@@ -412,7 +412,7 @@ namespace JXAutoUpdate
                 catch (Exception) { }
             }));
         }
-        private void CompleteProgessbar()
+        private void CompleteProgressbar()
         {
             this.Invoke(new MethodInvoker(delegate
             {
@@ -485,16 +485,16 @@ namespace JXAutoUpdate
                     }
                 }
                 this.Invoke(new MethodInvoker(() => { btnStartGame.Enabled = false; }));
-                UpdateLableMessage("Đang kiểm tra tài nguyên cần cập nhật.......");
+                UpdateLabelMessage("Đang kiểm tra tài nguyên cần cập nhật.......");
                 var checkClock = Stopwatch.StartNew();
-                UpdateLableMessage("Đang tải manifest từ máy chủ...");
+                UpdateLabelMessage("Đang tải manifest từ máy chủ...");
                 pcUpdateManifest = await PcUpdateClient.FetchManifestAsync(HOST_MAIN_SERVER, launcherLifetime.Token);
                 var manifestTime = checkClock.Elapsed.TotalSeconds;
-                UpdateLableMessage($"Đã tải manifest ({manifestTime:0.0}s) — đang kiểm tra file trên máy...");
+                UpdateLabelMessage($"Đã tải manifest ({manifestTime:0.0}s) — đang kiểm tra file trên máy...");
                 bool checkingLocal = true;
                 var checkProgress = new Progress<PcUpdateProgress>(item =>
                 {
-                    if (!closingRequested && checkingLocal) UpdateLableMessage($"Kiểm tra file ({item.Current}/{item.Total}): {item.FileName}");
+                    if (!closingRequested && checkingLocal) UpdateLabelMessage($"Kiểm tra file ({item.Current}/{item.Total}): {item.FileName}");
                 });
                 try
                 {
@@ -502,14 +502,14 @@ namespace JXAutoUpdate
                 }
                 finally { checkingLocal = false; }
                 versionServer = pcUpdateManifest.Version;
-                ResetProgessBar(Math.Max(1, pendingPcUpdates.Count));
+                ResetProgressBar(Math.Max(1, pendingPcUpdates.Count));
                 var updateProgress = new Progress<PcUpdateProgress>(item =>
                 {
-                    UpdateLableMessage($"Đang cập nhật ({item.Current}/{item.Total}): {item.FileName}");
-                    UpdateNextProgess(pgTong, 1);
+                    UpdateLabelMessage($"Đang cập nhật ({item.Current}/{item.Total}): {item.FileName}");
+                    UpdateNextProgress(pgTong, 1);
                 });
                 await PcUpdateClient.ApplyAsync(DIR_RUN, pendingPcUpdates, HOST_MAIN_SERVER, updateProgress, launcherLifetime.Token);
-                UpdateLableMessage("Đồng bộ dữ liệu.......");
+                UpdateLabelMessage("Đồng bộ dữ liệu.......");
                 SaveVersionConfig();
                 pendingPcUpdates.Clear();
                 updateCompleted = true;
@@ -525,8 +525,8 @@ namespace JXAutoUpdate
             {
                 this.Invoke(new MethodInvoker(delegate
                 {
-                    UpdateLableMessage(updateCompleted ? "Hoàn Tất - Bạn Có thể Vào Game" : "Cập nhật chưa hoàn tất - vui lòng thử lại");
-                    CompleteProgessbar();
+                    UpdateLabelMessage(updateCompleted ? "Hoàn Tất - Bạn Có thể Vào Game" : "Cập nhật chưa hoàn tất - vui lòng thử lại");
+                    CompleteProgressbar();
                     btnStartGame.Enabled = true;
                     btnStartGame.pic.Click -= Pic_Click;
                     btnStartGame.pic.Click += Pic_Click;
@@ -534,7 +534,7 @@ namespace JXAutoUpdate
                     requiredFilesReady = updateCompleted;
                     UpdateImageButtonStartGame();
                     if (updateCompleted) UpdateLabelVersion(versionServer);
-                    CompleteProgessbar();
+                    CompleteProgressbar();
                 }));
             }
         }
@@ -562,17 +562,17 @@ namespace JXAutoUpdate
                 {
                     var remaining = await PcUpdateClient.ApplyOptionalAsync(manifest, clientRoot, HOST_MAIN_SERVER, message =>
                     {
-                        if (!token.IsCancellationRequested) UpdateLableMessage(message);
+                        if (!token.IsCancellationRequested) UpdateLabelMessage(message);
                     }, token);
                     if (!token.IsCancellationRequested)
-                        UpdateLableMessage(remaining == 0 ? "Có thể vào game — đã tải đủ PAK tùy chọn" : $"Có thể vào game — còn {remaining} PAK tùy chọn, sẽ thử lại ở lượt kiểm tra sau");
+                        UpdateLabelMessage(remaining == 0 ? "Có thể vào game — đã tải đủ PAK tùy chọn" : $"Có thể vào game — còn {remaining} PAK tùy chọn, sẽ thử lại ở lượt kiểm tra sau");
                 }
                 catch (OperationCanceledException) when (token.IsCancellationRequested)
                 {
                 }
                 catch (Exception)
                 {
-                    if (!token.IsCancellationRequested) UpdateLableMessage("Có thể vào game — tải PAK tùy chọn chưa hoàn tất, sẽ thử lại sau");
+                    if (!token.IsCancellationRequested) UpdateLabelMessage("Có thể vào game — tải PAK tùy chọn chưa hoàn tất, sẽ thử lại sau");
                 }
             });
         }
@@ -601,18 +601,18 @@ namespace JXAutoUpdate
         {
             StartGame_onClick();
         }
-        private void UpdateLableMessage(string mgs)
+        private void UpdateLabelMessage(string message)
         {
             try
             {
                 this.Invoke(new MethodInvoker(delegate
                 {
-                    lbProges.Text = mgs;
+                    lbProgress.Text = message;
                 }));
             }
             catch { }
         }
-        private void ResetProgessBar(int maxStep)
+        private void ResetProgressBar(int maxStep)
         {
             this.Invoke(new MethodInvoker(delegate
             {
@@ -654,7 +654,7 @@ namespace JXAutoUpdate
                 UpdateImageButtonStartGame();
                 if (HasNewVersion)
                 {
-                    UpdateLableMessage("Đã có bản cập nhật mới - vui lòng cập nhật trước khi vào game.");
+                    UpdateLabelMessage("Đã có bản cập nhật mới - vui lòng cập nhật trước khi vào game.");
                     ShowUpdateNotification();
                 }
             }
@@ -678,21 +678,21 @@ namespace JXAutoUpdate
             try
             {
                 UpdateLabelVersion("...");
-                ResetProgessBar(100);
-                UpdateNextProgess(pgTong, 10);
-                UpdateLableMessage("Đang lấy resource-manifest.tsv mới nhất........");
+                ResetProgressBar(100);
+                UpdateNextProgress(pgTong, 10);
+                UpdateLabelMessage("Đang lấy resource-manifest.tsv mới nhất........");
                 var versionFile = Path.Combine(DIR_RUN, VERSION_FILE_JSON);
                 versionClient = File.Exists(versionFile) ? File.ReadAllText(versionFile).Trim() : string.Empty;
                 if (!string.IsNullOrEmpty(versionClient)) UpdateLabelVersion(versionClient);
                 var checkClock = Stopwatch.StartNew();
-                UpdateLableMessage("Đang tải manifest từ máy chủ...");
+                UpdateLabelMessage("Đang tải manifest từ máy chủ...");
                 pcUpdateManifest = await PcUpdateClient.FetchManifestAsync(HOST_MAIN_SERVER, launcherLifetime.Token);
                 var manifestTime = checkClock.Elapsed.TotalSeconds;
-                UpdateLableMessage($"Đã tải manifest ({manifestTime:0.0}s) — đang kiểm tra file trên máy...");
+                UpdateLabelMessage($"Đã tải manifest ({manifestTime:0.0}s) — đang kiểm tra file trên máy...");
                 bool checkingLocal = true;
                 var checkProgress = new Progress<PcUpdateProgress>(item =>
                 {
-                    if (!closingRequested && checkingLocal) UpdateLableMessage($"Kiểm tra file ({item.Current}/{item.Total}): {item.FileName}");
+                    if (!closingRequested && checkingLocal) UpdateLabelMessage($"Kiểm tra file ({item.Current}/{item.Total}): {item.FileName}");
                 });
                 try
                 {
@@ -702,7 +702,7 @@ namespace JXAutoUpdate
                 versionServer = pcUpdateManifest.Version;
                 HasNewVersion = pendingPcUpdates.Count > 0;
                 requiredFilesReady = !HasNewVersion;
-                UpdateNextProgess(pgTong, 75);
+                UpdateNextProgress(pgTong, 75);
                 if (HasNewVersion)
                 {
                     finalMessage = $"Có {pendingPcUpdates.Count} file cần cập nhật - phiên bản {versionServer}.";
@@ -714,7 +714,7 @@ namespace JXAutoUpdate
                     finalMessage = "Hoàn tất - bạn có thể vào game";
                 }
                 UpdateImageButtonStartGame();
-                UpdateNextProgess(pgTong, 85);
+                UpdateNextProgress(pgTong, 85);
             }
             catch (OperationCanceledException) when (closingRequested)
             {
@@ -722,19 +722,19 @@ namespace JXAutoUpdate
             catch (Exception ex)
             {
                 MessageBox.Show("CheckNewUpdate: " + ex.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                UpdateLableMessage("[ERROR] " + ex.Message);
+                UpdateLabelMessage("[ERROR] " + ex.Message);
                 finalMessage = "[ERROR] " + ex.Message;
             }
             finally
             {
                 this.Invoke(new MethodInvoker(delegate
                 {
-                    UpdateLableMessage(finalMessage);
+                    UpdateLabelMessage(finalMessage);
                     btnStartGame.Enabled = true;
                     btnStartGame.pic.Click -= Pic_Click;
                     btnStartGame.pic.Click += Pic_Click;
                 }));
-                CompleteProgessbar();
+                CompleteProgressbar();
             }
         }
         private void UpdateLabelVersion(string title)
@@ -767,12 +767,12 @@ namespace JXAutoUpdate
         {
             pnMain.MouseDown += Form1_MouseDown;
             picLeft.MouseDown += Form1_MouseDown;
-            lbProges.MouseDown += Form1_MouseDown;
+            lbProgress.MouseDown += Form1_MouseDown;
             lbVersion.MouseDown += Form1_MouseDown;
             panelBackground.MouseDown += Form1_MouseDown;
             btnStartGame.MouseDown += Form1_MouseDown;
             pgTong.MouseDown += Form1_MouseDown;
-            pnProgess.MouseDown += Form1_MouseDown;
+            pnProgress.MouseDown += Form1_MouseDown;
         }
         private void Form1_MouseDown(object? sender, MouseEventArgs e)
         {
@@ -821,9 +821,9 @@ namespace JXAutoUpdate
 
             return true;
         }
-        private void txtSeachAccount_TextChanged(object sender, EventArgs e)
+        private void txtSearchAccount_TextChanged(object sender, EventArgs e)
         {
-            string szKey = txtSeachAccount.Text.ToLower();
+            string szKey = txtSearchAccount.Text.ToLower();
             var accounts = ListuClientObject.Where(x => x.AccountName != null && x.AccountName.ToLower().Contains(szKey)).ToList();
             dataGridView1.DataSource = accounts;
         }
@@ -844,7 +844,7 @@ namespace JXAutoUpdate
             if (uClientObject == null) return;
             if (dataGridView1.Columns[e.ColumnIndex].Name == colSetting.Name)
             {
-                workingClinetOject = uClientObject;
+                workingClientObject = uClientObject;
                 contextMenuStrip2.Show(Cursor.Position);
             }
             else if (dataGridView1.Columns[e.ColumnIndex].Name == colAutoLogin.Name && uClientObject != null)
@@ -857,7 +857,7 @@ namespace JXAutoUpdate
                 ClientObjectCallBack(uClientObject);
             }
         }
-        private void timer_uCllient_Tick(object? sender, EventArgs e)
+        private void timer_uClient_Tick(object? sender, EventArgs e)
         {
             if (ListuClientObject == null) return;
             try
@@ -1081,17 +1081,17 @@ namespace JXAutoUpdate
             Settings.Default.SideBySide = txtSideBySide.Text;
             Settings.Default.Save();
         }
-        private uClientObject? workingClinetOject;
+        private uClientObject? workingClientObject;
         private void thoátToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (workingClinetOject == null) return;
-            ExitGameClient(workingClinetOject);
+            if (workingClientObject == null) return;
+            ExitGameClient(workingClientObject);
             dataGridView1.Refresh();
         }
         private void thiếtLậpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (workingClinetOject == null) return;
-            var frmSetting = new frmSettingClient(workingClinetOject);
+            if (workingClientObject == null) return;
+            var frmSetting = new frmSettingClient(workingClientObject);
             frmSetting.ShowDialog();
             if (frmSetting.DialogResult == DialogResult.Cancel) return;
             var uClientObject = frmSetting.uClientObject;

@@ -51,7 +51,7 @@ namespace JXAutoUpdate.Tests
             launcher.ClientObjectCallBack(new uClientObject { AccountName = "Hero", Password = "one", Status = eClientObject.Add });
             launcher.ClientObjectCallBack(new uClientObject { AccountName = "mage", Password = "two", Status = eClientObject.Add });
 
-            Field<TextBox>(launcher, "txtSeachAccount").Text = "hER";
+            Field<TextBox>(launcher, "txtSearchAccount").Text = "hER";
 
             var listed = (List<uClientObject>)Field<DataGridView>(launcher, "dataGridView1").DataSource;
             Assert.Equal(new[] { "Hero" }, listed.Select(a => a.AccountName));

@@ -47,10 +47,10 @@ namespace JXAutoUpdate.Tests
             launcher.ClientObjectCallBack(new uClientObject { AccountName = "mage", Password = "pw", Status = eClientObject.Add });
             var accounts = Field<List<uClientObject>>(launcher, "ListuClientObject");
 
-            Call(launcher, "timer_uCllient_Tick", null, EventArgs.Empty);
+            Call(launcher, "timer_uClient_Tick", null, EventArgs.Empty);
             Assert.Equal(new[] { "Tự login sau 10s", "" }, accounts.Select(a => a.Info));
 
-            Call(launcher, "timer_uCllient_Tick", null, EventArgs.Empty);
+            Call(launcher, "timer_uClient_Tick", null, EventArgs.Empty);
             Assert.Equal("hero pw EMPTY 0 800 600", ReadGameLog(gamePath));
             Assert.NotEqual(0, accounts[0].PID);
         }

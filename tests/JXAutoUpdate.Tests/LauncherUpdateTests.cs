@@ -12,7 +12,7 @@ namespace JXAutoUpdate.Tests
             var gamePath = UpdateServer.TempDir();
             using var launcher = LauncherIn(gamePath, server.Host);
             launcher.Show();
-            var status = Field<Label>(launcher, "lbProges");
+            var status = Field<Label>(launcher, "lbProgress");
             var start = Field<Button>(launcher, "brandStart");
 
             Pump(() => (Task)Call(launcher, "CheckNewUpdate")!);
