@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
-using Microsoft.Win32;
-
-using System.IO.Compression;
 
 namespace JXAutoUpdate
 {
@@ -12,13 +8,13 @@ namespace JXAutoUpdate
         /// Returns the display name for a map id, or the id in brackets when the table has no entry
         /// for it, so 999 gives "[999]" and -1 gives "[-1]".
         /// </summary>
-        public static string GetMapName(int cellData)
+        public static string GetMapName(int mapId)
         {
             // The null-coalescing keeps the return type non-null; a table entry set to null would
             // show as an empty string, not as the bracketed id.
-            if (mapNames.TryGetValue(cellData, out var name))
+            if (mapNames.TryGetValue(mapId, out var name))
                 return name ?? "";
-            return $"[{cellData}]";
+            return $"[{mapId}]";
         }
 
         /// <summary>
