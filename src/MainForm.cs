@@ -1,7 +1,5 @@
 using JXAutoUpdate.Properties;
-using System.Data;
 using System.Diagnostics;
-using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -278,7 +276,7 @@ namespace JXAutoUpdate
                         Password = parts[1],
                         RoleName = "",
                         Status = eClientObject.None,
-                        Train24h = parts[4] == "1" ? true : false,
+                        Train24h = parts[4] == "1",
                         Info = "",
                         PID = 0
                     });
@@ -829,7 +827,7 @@ namespace JXAutoUpdate
         }
         private void btAddClient_Click(object sender, EventArgs e)
         {
-            var uClientObject = new uClientObject() { };
+            var uClientObject = new uClientObject();
             var frmSetting = new frmSettingClient(uClientObject);
             frmSetting.ShowDialog();
             if (frmSetting.DialogResult == DialogResult.Cancel) return;

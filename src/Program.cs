@@ -282,7 +282,7 @@ namespace JXAutoUpdate
         private void btXóa_Click(object? sender, EventArgs e)
         {
             this.uClientObject.Status = eClientObject.Delete;
-            if (String.IsNullOrEmpty(txtAccountName.Text) || String.IsNullOrEmpty(txtAccountName.Text))
+            if (String.IsNullOrEmpty(txtAccountName.Text))
             {
                 this.DialogResult = DialogResult.Cancel;
             }
@@ -298,13 +298,13 @@ namespace JXAutoUpdate
         {
             if (String.IsNullOrEmpty(txtAccountName.Text) || String.IsNullOrEmpty(txtPassword.Text))
             {
-                System.Windows.Forms.MessageBox.Show("Vui lòng nhập đầy đủ thông tin");
+                MessageBox.Show("Vui lòng nhập đầy đủ thông tin");
                 return;
             }
 
             if (txtAccountName.Text.Contains(" ") || txtPassword.Text.Contains(" "))
             {
-                System.Windows.Forms.MessageBox.Show("Thông tin không được có 'khoản trắng'");
+                MessageBox.Show("Thông tin không được có 'khoản trắng'");
                 return;
             }
 
