@@ -23,10 +23,10 @@ namespace JXAutoUpdate
         private const string VERSION_FILE_JSON = "_version.json";
         private const string CLIENT_DATA_FILE_NAME = "ClientData.tsv";
         private const string MSG_AUTO_LOGIN = "Tự login sau 10s";
-        private static readonly Color Ink = Color.FromArgb(23, 20, 18);
-        private static readonly Color Surface = Color.FromArgb(37, 31, 26);
-        private static readonly Color Gold = Color.FromArgb(212, 166, 74);
-        private static readonly Color Ivory = Color.FromArgb(242, 229, 201);
+        internal static readonly Color Ink = Color.FromArgb(23, 20, 18);
+        internal static readonly Color Surface = Color.FromArgb(37, 31, 26);
+        internal static readonly Color Gold = Color.FromArgb(212, 166, 74);
+        internal static readonly Color Ivory = Color.FromArgb(242, 229, 201);
         private readonly PrivateFontCollection brandFonts = new();
         private Label BrandLabel(Control parent, string text, Rectangle bounds, float size, Color color, bool calligraphy = false)
         {

@@ -207,8 +207,8 @@ namespace JXAutoUpdate
             InitializeComponent();
             Text = "GaldeLix • Thiết lập tài khoản";
             Icon = new Icon(Path.Combine(AppContext.BaseDirectory, "sword.ico"));
-            BackColor = Color.FromArgb(23, 20, 18);
-            ForeColor = Color.FromArgb(242, 229, 201);
+            BackColor = MainForm.Ink;
+            ForeColor = MainForm.Ivory;
             // Must follow InitializeComponent, because the controls have to exist. It also relies
             // on ForeColor being set first.
             StyleButtons(this);
@@ -221,8 +221,8 @@ namespace JXAutoUpdate
                 if (control is Button button)
                 {
                     button.FlatStyle = FlatStyle.Flat;
-                    button.FlatAppearance.BorderColor = Color.FromArgb(212, 166, 74);
-                    button.BackColor = Color.FromArgb(37, 31, 26);
+                    button.FlatAppearance.BorderColor = MainForm.Gold;
+                    button.BackColor = MainForm.Surface;
                     button.ForeColor = ForeColor;
                 }
                 else if (control is Label || control is GroupBox || control is CheckBox)
