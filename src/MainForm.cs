@@ -877,7 +877,7 @@ namespace JXAutoUpdate
                                 }
                                 if (item.Train24h.HasValue)
                                 {
-                                    if (item.Train24h.Value == true && item.Info != MSG_AUTO_LOGIN)
+                                    if (item.Train24h.Value && item.Info != MSG_AUTO_LOGIN)
                                         item.Info = MSG_AUTO_LOGIN;
                                     else item.Info = "";
                                 }
@@ -886,7 +886,7 @@ namespace JXAutoUpdate
                             }
                             else if (item.Train24h.HasValue)
                             {
-                                if (item.Train24h.Value == true)
+                                if (item.Train24h.Value)
                                 {
                                     item.Info = MSG_AUTO_LOGIN;
                                     needRefresh = true;
